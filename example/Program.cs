@@ -1,6 +1,5 @@
 using UnityEngine;
 
-Application.LoadLevel(1);
 var scene = new Scene();
 for (int second = 0; second < 8; second++){
 	if (second == 1) Object.Destroy(scene.enemyOne);
@@ -10,7 +9,7 @@ for (int second = 0; second < 8; second++){
 	Debug.Log($"{Time.time:0}s: soldier at {scene.soldierObject.transform.position}, health {GameManager.MAX_HEALTH}; FPSShip2 {scene.fpsShip2.activeInHierarchy}, Heli3 {scene.heli3.activeInHierarchy}, FPSShip3 {scene.fpsShip3.activeInHierarchy}, Enemy4 {scene.enemy4.activeInHierarchy}");
 }
 
-// The objects a scene would hold, wired as the inspector would.
+// The level's objects, wired as the inspector would.
 public class Scene{
 	public GameObject player = new("Player"), capsule = new("Capsule"){ tag = "Player" }, fireSound = new("EnemyFireSound"), soldierObject = new("Soldier"){ transform = { position = new Vector3(3, 0, 4) } }, fireEffect = new("FireEffect"),
 		enemyShipOne = new("EnemyShipOne"), enemyOne = new("Enemy"), enemyLevel2 = new("EnemyLevel2"), enemyTwo = new("Enemy"), enemy4 = new("Enemy4"), fpsShip2 = new("FPSShip2"), fpsShip3 = new("FPSShip3"), heli3 = new("Heli3");

@@ -7,7 +7,7 @@ public class GameTests{
 	public GameTests(){
 		System.Console.SetOut(output);
 		GameManager.MAX_HEALTH = 100;
-		GameManager.isPause = GameManager.isPlayeAttack = false;
+		GameManager.isPlayeAttack = false;
 		Load(1);
 	}
 	void Load(int level){ Application.LoadLevel(level); scene = new Scene(); }
@@ -18,6 +18,7 @@ public class GameTests{
 	[Fact]
 	public void LevelOneClearedShowsAdOneOnce(){
 		scene.Run(0.5f);
+		Assert.Empty(output.ToString());
 		Object.Destroy(scene.enemyOne);
 		scene.Run(1);
 		Assert.Equal("Video ad one displayed\n", output.ToString());
@@ -27,7 +28,7 @@ public class GameTests{
 	public void LevelTwoBeginsWithTheWeaponOffAndClearsLevelOneASecondLater(){
 		scene.enemyLevel2.SetActive(true);
 		scene.Run(0.9f);
-		Assert.False(scene.levels.playerfire.enabled || scene.levels.isLevelCleared);
+		Assert.False(scene.levels.playerfire.enabled || scene.levels.isLevelCleared || scene.heli3.activeInHierarchy);
 		scene.Run(0.2f);
 		Assert.True(scene.levels.isLevelCleared);
 	}
