@@ -65,7 +65,8 @@ public class PlayerFire1 : MonoBehaviour{
                 HeyZapADCounter++;
             LevelXCleared();
             Invoke("ActivateShip2", 3);
-            collectionEnemy++;
+            if (collectionEnemy == 0)
+                collectionEnemy++;
         }
     }
     public void LevelXCleared()

@@ -26,8 +26,15 @@ public class SoldierAI : MonoBehaviour{
 	public IEnumerator Start()
 	{
 		FireEfect.SetActive(false);
-		// If isPlayeAttack is set at start, this loop toggles the effect every 0.7 s forever and
-		// the setup below is never reached.
+		isBloodDraw = false;
+		// Keeps the starting speed so it can be restored after an attack sets localSpeed to 0.
+		tempspeed = localSpeed;
+		model.animation [moveAnim.name].wrapMode = WrapMode.Loop;
+		model.animation [attackAnim.name].wrapMode = WrapMode.Once;
+		// The fire sound starts muted and EnemySound unmutes it 3 seconds later.
+		Invoke ("EnemySound", 3);
+		GameObject.Find ("EnemyFireSound").audio.mute = true;
+		// If isPlayeAttack is set at start, this loop toggles the effect every 0.7 s forever.
 		if (GameManager.isPlayeAttack)
 		{
 			print ("attack start");
@@ -40,14 +47,6 @@ public class SoldierAI : MonoBehaviour{
 				print ("OFF");
 			}
 		}
-		isBloodDraw = false;
-		// Keeps the starting speed so it can be restored after an attack sets localSpeed to 0.
-		tempspeed = localSpeed;
-		model.animation [moveAnim.name].wrapMode = WrapMode.Loop;
-		model.animation [attackAnim.name].wrapMode = WrapMode.Once;
-		// The fire sound starts muted and EnemySound unmutes it 3 seconds later.
-		Invoke ("EnemySound", 3);
-		GameObject.Find ("EnemyFireSound").audio.mute = true;
 	}
 	public void Update()
 	{

@@ -57,9 +57,8 @@ public class Component : Object{
 	public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 }
 
-public class Behaviour : Component{ public bool enabled = true; }
-
-public class MonoBehaviour : Behaviour{
+public class MonoBehaviour : Component{
+	public bool enabled = true;
 	internal bool started;
 	public static void print(object message) => Console.WriteLine(message);
 	public void Invoke(string methodName, float time) => Engine.At(time, () => GetType().GetMethod(methodName).Invoke(this, null));
@@ -112,7 +111,7 @@ public class Animation : Component{
 	public void Stop(string name) => states[name].end = 0;
 }
 
-public class AudioSource : Behaviour{ public bool mute; }
+public class AudioSource : Component{ public bool mute; }
 
 public class Collider : Component{}
 

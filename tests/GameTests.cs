@@ -45,11 +45,11 @@ public class GameTests{
 		Assert.Equal("Video ad one displayed\nVideo ad two displayed\n", output.ToString().Replace("Level 1 Clear\n", ""));
 		Assert.False(scene.fpsShip3.activeInHierarchy || scene.enemy4.activeInHierarchy);
 		scene.Run(0.2f);
-		Assert.True(scene.fpsShip3.activeInHierarchy && scene.enemy4.activeInHierarchy && scene.levels.collectionEnemy > 1);
+		Assert.True(scene.fpsShip3.activeInHierarchy && scene.enemy4.activeInHierarchy && scene.levels.collectionEnemy == 1);
 	}
 
 	[Fact]
-	public void SoldierMutesTheFireSoundForThreeSecondsUnlessSetToAttackAtStart(){
+	public void SoldierMutesTheFireSoundForThreeSecondsEvenIfSetToAttackAtStart(){
 		scene.Run(2.9f);
 		Assert.True(muted);
 		scene.Run(0.2f);
@@ -60,7 +60,7 @@ public class GameTests{
 		Assert.False(scene.fireEffect.activeInHierarchy);
 		scene.Run(0.7f);
 		Assert.Equal("attack start\nON\nOFF\nON\n", output.ToString());
-		Assert.False(muted);
+		Assert.True(muted && scene.soldier.localSpeed > 0);
 	}
 
 	[Fact]
