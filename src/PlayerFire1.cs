@@ -37,11 +37,10 @@ public class PlayerFire1 : MonoBehaviour{
     }
     public void Update()
     {
-        bool a = true;
         // Level one counts as cleared once the ship is still active but has no CapsuleCollider
         // left in its children. This check repeats every frame, so LevelXCleared is called again
         // each frame.
-        if ((enemyShipOne.GetComponentsInChildren<CapsuleCollider>()).Length == 0 && enemyShipOne.activeInHierarchy == a)
+        if ((enemyShipOne.GetComponentsInChildren<CapsuleCollider>()).Length == 0 && enemyShipOne.activeInHierarchy)
         {
             // The counter only moves from 0 to 1 here, so the first ad message belongs to level
             // one.
