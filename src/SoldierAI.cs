@@ -69,7 +69,7 @@ public class SoldierAI : MonoBehaviour{
 					model.eulerAngles = new Vector3 (0, model.eulerAngles.y, 0);
 					// With localSpeed 0.8 the soldier moves 0.8 units per second along its facing.
 					Vector3 velocity = model.TransformDirection (0, 0, localSpeed);
-					rigidbody.MovePosition (new Vector3 (rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + velocity * Time.deltaTime);
+					rigidbody.MovePosition (rigidbody.position + velocity * Time.deltaTime);
 					model.animation.Play (moveAnim.name);
 				}
 			}
@@ -107,7 +107,7 @@ public class SoldierAI : MonoBehaviour{
 		animation.CrossFade (idleAnim.name, 0.2f);
 		model.animation.Stop (idleAnim.name);
 		Vector3 fwd = checkHitByEnemy.transform.position - transform.position;
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		// The ray aims at the object named Capsule, found in Update before Attack is called.
 		int enemyAttack = UnityEngine.Random.Range(0,5);
 		if (Physics.Raycast(transform.position, fwd, out hit))
